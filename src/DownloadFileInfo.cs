@@ -9,9 +9,18 @@ namespace FileDownloader
 
         public string Filename { get; set; }
         public ulong Filesize { get; set; }
-        public ulong Downloadsize { get; set; }
+        public ulong Downloadsize
+        {
+            get;
+            set
+            {
+                field = value;
+                this.progressBar.Value = this.State;
+                this.NotifyPropertyChanged();
+            }
+        }
 
-        public ProgressBar progressBar;
+        public ProgressBar progressBar { get; set; }
 
         public ulong FilesizeKB
         {
@@ -83,12 +92,13 @@ namespace FileDownloader
         public event PropertyChangedEventHandler PropertyChanged;
         public DownloadFileInfo(string filename, ulong sizeBytes, string downloadPath)
         {
+            // ProgressBar is a WPF control, so this constructor must run on the UI thread.
+            this.progressBar = new ProgressBar ();
+            this.progressBar.Maximum = 1;
             this.Filename = filename;
             this.Downloadsize = 0;
             this.Filesize = sizeBytes;
             this.DownloadPath = downloadPath;
-            // ProgressBar is a WPF control, so this constructor must run on the UI thread.
-            this.progressBar = new ProgressBar ();
             this.progressBar.Value = this.State;
 
         }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Threading.Tasks;
 
 namespace FileDownloader
@@ -25,7 +24,7 @@ namespace FileDownloader
         public static async Task Download(DownInfo downInfo, string path, IProgress<long> progress)
         {
             HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, downInfo.serverUri);
-            request.Headers.Range = new RangeHeaderValue(downInfo.offset, null);
+            request.Headers.Range = new System.Net.Http.Headers.RangeHeaderValue(downInfo.offset, null);
             using (HttpResponseMessage response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead))
             {
                 response.EnsureSuccessStatusCode();

@@ -21,9 +21,7 @@ public class DownloaderTests
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:8089/");
         listener.Start();
-        DownInfo downInfo = new DownInfo();
-        downInfo.serverUri = new Uri("http://127.0.0.1:8089/f");
-        downInfo.offset = offset;
+        DownInfo downInfo = new DownInfo { serverUri = new Uri("http://127.0.0.1:8089/"), offset = offset };
         Task download = Downloader.Download(downInfo, path, new Progress<long>());
         HttpListenerContext context = await listener.GetContextAsync();
         Assert.Equal("bytes=" + offset + "-", context.Request.Headers["Range"]);
