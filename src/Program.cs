@@ -8,7 +8,7 @@ namespace FileDownloader
 {
     public class DownInfo
     {
-        public System.Uri serverUri = null;
+        public Uri serverUri = null;
         public string fileName = null;
         /// <summary>
         /// Byte position where an interrupted download resumes.
